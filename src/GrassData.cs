@@ -57,10 +57,8 @@ public class GrassData
             grassInstances.Remove(data);
         }
 
-        // An edit that removes nothing clears a pending change flag, which drops any earlier
-        // unapplied change.
-        if (remove.Count == 0) change = false;
-        else change = true;
+        // An edit that removes nothing leaves a pending change as it was.
+        if (remove.Count > 0) change = true;
         remove.Clear();
     }
     public void Cleargrasses()

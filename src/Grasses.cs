@@ -64,12 +64,13 @@ namespace TerrainDatas
             return grassLODScript.grassData;
         }
         /// <summary>
-        /// Destroying the parent also destroys every grass object under it, but the grasses list
-        /// keeps its now-destroyed entries.
+        /// Destroying the parent also destroys every grass object under it; both are dropped.
         /// </summary>
         public void Dispose()
         {
             GameObject.DestroyImmediate(parentObject);
+            parentObject = null;
+            grasses.Clear();
         }
         /// <summary>
         /// Works on targetScript.grassesObject[selectedGrass], not on this instance's own list.

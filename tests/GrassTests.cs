@@ -52,6 +52,33 @@ public class GrassTests : SceneTest
     }
 
     [Fact]
+    public void AStrokeThatTakesNothingKeepsThePendingRebuild()
+    {
+        TerrainScript terrain = Terrain();
+        Grasses set = GrassSet(terrain);
+        AddGrassObject(set, terrain, 0f, 10f);
+        set.Remove(new Vector3(0f, 0f, 0f), 1f);
+        set.Remove(new Vector3(50f, 0f, 0f), 1f);
+        set.UpdataGrass(terrain, 0);
+        Assert.Equal(4, set.grasses[0].GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+    }
+
+    [Fact]
+    public void DisposeLeavesTheSetWithNoObjects()
+    {
+        TerrainScript terrain = Terrain();
+        Grasses set = GrassSet(terrain);
+        AddGrassObject(set, terrain, 0f);
+        set.Dispose();
+        Assert.Empty(set.grasses);
+        set.Remove(new Vector3(0f, 0f, 0f), 1f);
+        set.UpdataGrass(terrain, 0);
+        set.CreatParent(terrain.allGrassParent, Texture("Grass"));
+        AddGrassObject(set, terrain, 0f);
+        Assert.True(set.grasses.Single());
+    }
+
+    [Fact]
     public void RefreshGrassBuildsOneQuadPerBladeWithTheGrassMaterial()
     {
         TerrainScript terrain = Terrain();
