@@ -118,7 +118,8 @@ static class Program
             Console.WriteLine("  grass object {0}: {1} vertices, _CameraRotation {2}", i,
                 grass.GetComponent<MeshFilter>().sharedMesh.vertices.Length, grass.renderer.sharedMaterial.GetVector("_CameraRotation"));
         }
-        Console.WriteLine("  tree billboards: {0} vertices; tree models active: {1} of {2}",
-            treeBillboards.previewMesh.GetComponent<MeshFilter>().sharedMesh.vertices.Length, trees.trees.Count(t => t.activeSelf), trees.trees.Count);
+        Console.WriteLine("  tree billboards: {0} vertices; tree models active at x = {1}",
+            treeBillboards.previewMesh.GetComponent<MeshFilter>().sharedMesh.vertices.Length,
+            string.Join(", ", trees.trees.Where(t => t.activeSelf).Select(t => t.transform.position.x)));
     }
 }

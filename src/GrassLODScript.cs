@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 namespace TerrainDatas{
 /// <summary>
 /// Runs in edit mode so painted grass is shown in the editor.
@@ -17,6 +18,21 @@ public class GrassLODScript : MonoBehaviour
     {
         grassPreviewMesh.UpdateMesh(grassData.grassInstances);
         grassPreviewMesh.UpdateMaterials(grassData);
+    }
+    private void Start()
+    {
+        StartCoroutine(LODGrass());
+    }
+    IEnumerator LODGrass()
+    {
+        while (true)
+        {
+            // Runs about 33 times a second, as the tree LOD does.
+            yield return new WaitForSeconds(0.03f);
+
+            Vector3 cameraPos = UnityEngine.Camera.mainCamera.transform.position;
+            grassPreviewMesh.UpdateMesh(grassData.grassInstances, cameraPos, targetScript.grassLodDistance);
+        }
     }
 }
 }

@@ -39,26 +39,20 @@ public class GrassPreviewMesh
     }
 
     /// <summary>
-    /// Keeps only instances closer than distance; when none are in range it returns early and the
-    /// old mesh stays shown.
+    /// Keeps only instances closer than distance; when none are in range the mesh is left empty.
     /// </summary>
     public void UpdateMesh(List<GrassInstance> grassInstances, Vector3 cameraPos, float distance)
     {
         if (previewMesh != null)
         {
-            
-            bool isChange = true;
             ins.Clear();
             for (int i = 0; i < grassInstances.Count; i++)
             {
                 if ((grassInstances[i].position - cameraPos).magnitude < distance)
                 {
-                    isChange = false;
                     ins.Add(grassInstances[i]);
                 }
             }
-            if (isChange) return;
-
             Mesh mesh = previewMesh.GetComponent<MeshFilter>().sharedMesh;
             if (mesh == null) mesh = new Mesh();
             mesh.Clear();

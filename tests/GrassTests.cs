@@ -109,4 +109,19 @@ public class GrassTests : SceneTest
         PlayerLoop.Step(0.03f);
         Assert.All(set.grasses, g => Assert.Equal(new Vector4(10f, 45f, 0f, 0f), g.renderer.sharedMaterial.GetVector("_CameraRotation")));
     }
+
+    [Fact]
+    public void GrassLODDrawsOnlyTheBladesInRangeOfTheCamera()
+    {
+        TerrainScript terrain = Terrain();
+        terrain.grassLodDistance = 10f;
+        Grasses set = GrassSet(terrain);
+        AddGrassObject(set, terrain, 0f, 5f, 30f);
+        MeshFilter filter = set.grasses[0].GetComponent<MeshFilter>();
+        PlayerLoop.Step(0.03f);
+        Assert.Equal(8, filter.sharedMesh.vertices.Length);
+        Camera.mainCamera.transform.position = new Vector3(100f, 0f, 0f);
+        PlayerLoop.Step(0.03f);
+        Assert.Empty(filter.sharedMesh.vertices);
+    }
 }
