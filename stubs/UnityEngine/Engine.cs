@@ -24,8 +24,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, LinuxPlayer = 13 }
 
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1 }
+    public enum HideFlags { HideInHierarchy = 1 }
 
     public class SerializeField : Attribute { }
 
