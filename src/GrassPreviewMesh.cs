@@ -20,6 +20,7 @@ public class GrassPreviewMesh
 	public void Dispose()
 	{
 		if( previewMesh != null ){
+			GameObject.DestroyImmediate( previewMesh.GetComponent<MeshFilter>().sharedMesh );
 			GameObject.DestroyImmediate( previewMesh );
 			previewMesh = null;
 		}
@@ -28,12 +29,11 @@ public class GrassPreviewMesh
     {
         if (previewMesh != null)
         {
-            // The old mesh is cleared but then replaced by NewMesh's new one, so the old object is
-            // just dropped.
+            // The old mesh is cleared and refilled by NewMesh, so the object keeps one mesh.
             Mesh mesh = previewMesh.GetComponent<MeshFilter>().sharedMesh;
             if (mesh == null) mesh = new Mesh();
             mesh.Clear();
-            mesh = NewMesh(grassInstances);
+            mesh = NewMesh(grassInstances, mesh);
             previewMesh.GetComponent<MeshFilter>().sharedMesh = mesh;
         }
     }
@@ -56,7 +56,7 @@ public class GrassPreviewMesh
             Mesh mesh = previewMesh.GetComponent<MeshFilter>().sharedMesh;
             if (mesh == null) mesh = new Mesh();
             mesh.Clear();
-            mesh = NewMesh(ins);
+            mesh = NewMesh(ins, mesh);
             // Assigning through mesh rather than sharedMesh gives this object its own copy.
             previewMesh.GetComponent<MeshFilter>().mesh = mesh;
         }
@@ -64,9 +64,8 @@ public class GrassPreviewMesh
     /// <summary>
     /// One quad per blade: 4 vertices and 6 indices, so blade 2 starts at vertex 8 and index 12.
     /// </summary>
-    private Mesh NewMesh(List<GrassInstance> grassInstances)
+    private Mesh NewMesh(List<GrassInstance> grassInstances, Mesh mesh)
     {
-        Mesh mesh = new Mesh();
         int grassNum = grassInstances.Count;
         Vector3[] vertices = new Vector3[grassNum * 4];
         int[] tris = new int[grassNum * 6];
@@ -111,7 +110,7 @@ public class GrassPreviewMesh
     }
 	/// <summary>
 	/// The first call only resets the shared material's shader and records its texture; later calls
-	/// give this object a new material of its own.
+	/// give this object a new material of its own and destroy the one it made before.
 	/// </summary>
 	public void UpdateMaterials(GrassData grassData)
 	{
@@ -124,6 +123,7 @@ public class GrassPreviewMesh
         {
             Material pMaterial = new Material(Shader.Find("CTE/BillboardGrass"));
             pMaterial.mainTexture = preview;
+            if (previewMesh.renderer.sharedMaterial != grassData.mat) GameObject.DestroyImmediate(previewMesh.renderer.sharedMaterial);
             previewMesh.renderer.material = pMaterial;
             pMaterial.SetVector("_PlaneSize", new Vector4(grassData.width, grassData.height, 0f, 0f));
         }

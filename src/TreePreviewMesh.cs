@@ -16,12 +16,14 @@ public class TreePreviewMesh
 	public Texture2D preview;
 
 	/// <summary>
-	/// Destroys the object immediately so this works in edit mode, where deferred Destroy is not
-	/// allowed; the texture is only dropped, not destroyed.
+	/// Destroys the object, its mesh and its material immediately so this works in edit mode, where
+	/// deferred Destroy is not allowed; the texture is only dropped, not destroyed.
 	/// </summary>
 	public void Dispose()
 	{
 		if( previewMesh != null ){
+			GameObject.DestroyImmediate( previewMesh.GetComponent<MeshFilter>().sharedMesh );
+			GameObject.DestroyImmediate( previewMesh.renderer.sharedMaterial );
 			GameObject.DestroyImmediate( previewMesh );
 			previewMesh = null;
 			preview = null;
@@ -136,13 +138,14 @@ public class TreePreviewMesh
         return mesh;
     }
 	/// <summary>
-	/// Gives the renderer a new material each call, so call it only after CreatePreviewmesh has
-	/// made previewMesh.
+	/// Gives the renderer a new material each call and destroys the old one, so call it only after
+	/// CreatePreviewmesh has made previewMesh.
 	/// </summary>
 	public void UpdateMaterials()
 	{
 		Material pMaterial = new Material( Shader.Find( "CTE/Tree" ) );
         pMaterial.mainTexture = preview;
+        GameObject.DestroyImmediate( previewMesh.renderer.sharedMaterial );
         previewMesh.renderer.material = pMaterial;
 	}
 	/// <summary>

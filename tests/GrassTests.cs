@@ -93,8 +93,13 @@ public class GrassTests : SceneTest
         Assert.Same(data.mat.mainTexture, material.mainTexture);
         Assert.Equal(new Vector4(2f, 1f, 0f, 0f), material.GetVector("_PlaneSize"));
 
+        // A second refresh refills the same mesh and destroys the material the first one made.
+        lod.RefreshGrass();
+        Assert.Same(mesh, set.grasses[0].GetComponent<MeshFilter>().sharedMesh);
+        Assert.True(material == null && data.mat);
+
         lod.grassPreviewMesh.Dispose();
-        Assert.True(lod == null);
+        Assert.True(lod == null && mesh == null);
         Assert.Null(lod.grassPreviewMesh.previewMesh);
     }
 

@@ -51,8 +51,11 @@ public class TreeTests : SceneTest
         Material first = obj.renderer.sharedMaterial;
         billboards.UpdateMaterials();
         Assert.NotSame(first, obj.renderer.sharedMaterial);
+        Assert.True(first == null);
+        Material second = obj.renderer.sharedMaterial;
         billboards.Dispose();
         Assert.True(obj == null);
+        Assert.True(mesh == null && second == null);
         Assert.Null(billboards.previewMesh);
     }
 
