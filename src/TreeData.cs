@@ -23,8 +23,8 @@ public class TreeData
             treeInstance.position = tree.transform.position;
             // The tree must have a MeshFilter with a mesh; scaling its bounds by localScale gives
             // world size, so bounds 2x6x2 at scale 1.5 gives 3x9x3.
-            Vector3 temps = tree.GetComponent<MeshFilter>().sharedMesh.bounds.size;
-            treeInstance.size = new Vector3(temps.x * tree.transform.localScale.x, temps.y * tree.transform.localScale.y, temps.z * tree.transform.localScale.z);
+            Vector3 boundsSize = tree.GetComponent<MeshFilter>().sharedMesh.bounds.size;
+            treeInstance.size = new Vector3(boundsSize.x * tree.transform.localScale.x, boundsSize.y * tree.transform.localScale.y, boundsSize.z * tree.transform.localScale.z);
             treeInstances.Add(treeInstance);
         }
 
@@ -33,8 +33,8 @@ public class TreeData
         /// </summary>
         public void RemoveTrees(Vector3 position, float radius)
         {
-            List<GameObject> remove1 = new List<GameObject>();
-            List<TreeInstances> remove2 = new List<TreeInstances>();
+            List<GameObject> removeTrees = new List<GameObject>();
+            List<TreeInstances> removeInstances = new List<TreeInstances>();
             for (int i = 0; i < trees.Count; i++)
             {
                 Vector3 pos = trees[i].transform.position;
@@ -42,30 +42,30 @@ public class TreeData
                 // are searched.
                 if (Vector3.Distance(pos, position) < radius * 0.9)
                 {
-                    remove1.Add(trees[i]);
+                    removeTrees.Add(trees[i]);
                 }
             }
             for (int i = 0; i < treeInstances.Count; i++)
             {
                 if (Vector3.Distance(treeInstances[i].position, position) < radius * 0.9)
                 {
-                    remove2.Add(treeInstances[i]);
+                    removeInstances.Add(treeInstances[i]);
                 }
             }
 
             // Objects are destroyed and taken out of the list after the loop so the search does
             // not skip entries.
-            foreach (var temp in remove1)
+            foreach (var tree in removeTrees)
             {
-                GameObject.DestroyImmediate(temp);
-                trees.Remove(temp);
+                GameObject.DestroyImmediate(tree);
+                trees.Remove(tree);
             }
-            foreach (var temp in remove2)
+            foreach (var instance in removeInstances)
             {
-                treeInstances.Remove(temp);
+                treeInstances.Remove(instance);
             }
-            remove1.Clear();
-            remove2.Clear();
+            removeTrees.Clear();
+            removeInstances.Clear();
         }
         public void ClearTrees()
         {
@@ -83,8 +83,7 @@ public class TreeData
         {
             for (int i = 0; i < trees.Count; i++)
             {
-                Vector3 treePos = trees[i].transform.position - position;
-                if (treePos.magnitude > radius)
+                if ((trees[i].transform.position - position).magnitude > radius)
                 {
                     trees[i].SetActive(false);
                 }
