@@ -45,9 +45,7 @@ public class GrassData
         List<GrassInstance> remove = new List<GrassInstance>();
         for (int i = 0; i < grassInstances.Count; i++)
         {
-            Vector3 pos1 = grassInstances[i].position;
-            Vector3 pos2 = pos1 - position;
-            if (pos2.magnitude < radius)
+            if ((grassInstances[i].position - position).magnitude < radius)
             {
                 remove.Add(grassInstances[i]);
             }

@@ -54,8 +54,7 @@ public class TerrainScript : MonoBehaviour {
         /// </summary>
         void Start()
         {
-            int i = 0;
-                for(i = 0;i<grassesObject.Count;i++)
+                for(int i = 0;i<grassesObject.Count;i++)
                 {
                     StartCoroutine(SetGrassBillboard(grassesObject[i]));
                 }

@@ -74,10 +74,9 @@ public class TreePreviewMesh
         for (int n = 0; n < treeNum; n++)
         {
             Vector3 pos = TreeInstances[n].position;
-            Vector3 temp = cameraPosition - pos;
             // Trees closer than distance are left out here; TreeData.LODTree shows the real models
             // inside that same range.
-            if(temp.magnitude < distance)
+            if((cameraPosition - pos).magnitude < distance)
             {
                 continue;
             }
