@@ -163,9 +163,9 @@ public class TreePreviewMesh
             preview = targetScript.treePreviews[index];
             pMaterial.mainTexture = preview;
 			previewMesh.AddComponent<MeshFilter>();	
-            MeshRenderer parm = previewMesh.AddComponent<MeshRenderer>();
-            parm.receiveShadows = true;
-            parm.castShadows = true;
+            MeshRenderer pr = previewMesh.AddComponent<MeshRenderer>();
+            pr.receiveShadows = true;
+            pr.castShadows = true;
             previewMesh.renderer.material = pMaterial;
             // Hidden from the Hierarchy, so Dispose is the only way to remove it.
             previewMesh.hideFlags = HideFlags.HideInHierarchy;	
